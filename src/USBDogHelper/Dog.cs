@@ -30,8 +30,6 @@ namespace TALDAVEL.USBDog
                 }
                 else
                 {
-                    string hardwareID = nVender.ToString("X") + nPid.ToString("X");
-
                     var buffs = new byte[4];
                     if (0 != softKey.YReadEx(buffs, 0, 4, "<DOG_PASSWORD_HIGH>", "<DOG_PASSWORD_LOW>", sPort))
                     {
@@ -51,8 +49,7 @@ namespace TALDAVEL.USBDog
 
                     try
                     {
-                        var key = USBKey.ToObject(buffs);
-                        return key;
+                        return USBKey.ToObject(buffs);
                     }
                     catch
                     {
@@ -84,8 +81,6 @@ namespace TALDAVEL.USBDog
                 }
                 else
                 {
-                    string hardwareID = nVender.ToString("X") + nPid.ToString("X");
-
                     var buffs = new byte[4];
                     if (0 != softKey.YReadEx(buffs, 0, 4, "<DOG_PASSWORD_HIGH>", "<DOG_PASSWORD_LOW>", sPort))
                     {
@@ -102,7 +97,7 @@ namespace TALDAVEL.USBDog
                         throw new Exception("读取加密狗数据失败！");
                     }
                     buffs = DES.DESDeCode(buffs);
-                    var key = USBKey.ToObject(buffs);
+                    USBKey.ToObject(buffs);
                 }
             }
         }
